@@ -3,6 +3,7 @@ using System;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
+using System.Threading.Tasks;
 using UnityEngine;
 using UnityEngine.Advertisements;
 using UnityEngine.SceneManagement;
@@ -59,7 +60,7 @@ public class JobTests
 		var server = new HttpListener();
 		server.Prefixes.Add(url);
 		server.Start();
-		server.BeginGetContext(r => server.EndGetContext(r).Response.Close(), null);
+		server.GetContextAsync().ContinueWith(c => c.Result.Response.Close(), TaskContinuationOptions.OnlyOnRanToCompletion);
 		Environment.SetEnvironmentVariable("WWW_BASE_URL", url);
 		return server;
 	}
