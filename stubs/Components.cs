@@ -49,11 +49,9 @@ namespace UnityEngine
 		public string text;
 	}
 
-	[AttributeUsage(AttributeTargets.Field)]
 	public class HeaderAttribute : Attribute
 	{
-		public readonly string header;
-		public HeaderAttribute(string header) { this.header = header; }
+		public HeaderAttribute(string header) { }
 	}
 
 	public static class Gizmos
