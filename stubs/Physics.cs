@@ -32,7 +32,7 @@ namespace UnityEngine
 		public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance)
 		{
 			hitInfo = default(RaycastHit);
-			foreach (var c in Colliders())
+			foreach (var c in Active<Collider>())
 				if (c.bounds.IntersectRay(ray, out float distance) && distance <= maxDistance)
 				{
 					maxDistance = distance;
@@ -41,17 +41,17 @@ namespace UnityEngine
 			return hitInfo.collider;
 		}
 
-		static List<Collider> Colliders()
+		static List<T> Active<T>() where T : Component
 		{
-			return Engine.objects.Where(g => g.activeInHierarchy).SelectMany(g => g.GetComponents<Collider>()).ToList();
+			return Engine.objects.Where(g => g.activeInHierarchy).SelectMany(g => g.GetComponents<T>()).ToList();
 		}
 
 		// One physics step: bodies move by their velocity, then overlaps send their messages.
 		internal static void Simulate()
 		{
-			foreach (var body in Engine.objects.Where(g => g.activeInHierarchy).SelectMany(g => g.GetComponents<Rigidbody>()))
+			foreach (var body in Active<Rigidbody>())
 				if (!body.isKinematic) body.transform.position += body.velocity * Time.deltaTime;
-			var all = Colliders();
+			var all = Active<Collider>();
 			var now = new HashSet<(Collider, Collider)>();
 			for (int i = 0; i < all.Count; i++)
 				for (int j = i + 1; j < all.Count; j++)
