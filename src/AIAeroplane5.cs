@@ -39,9 +39,16 @@ public class AIAeroplane5 : MonoBehaviour {
 		else if (coll.gameObject.tag == "planedown")
 			RotationNeeded = 0;
 		else if (coll.gameObject.tag == "planemove")
+		{
+			// A speed change still running ends first, so the two never step against each other.
+			StopAllCoroutines();
 			StartCoroutine(SpeedUp());
+		}
 		else if (coll.gameObject.tag == "planestop")
+		{
+			StopAllCoroutines();
 			StartCoroutine(SpeedDown());
+		}
 	}
 	
 	public virtual void FixedUpdate() {

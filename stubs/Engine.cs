@@ -115,6 +115,7 @@ namespace UnityEngine
 		internal bool awoken, started, on;
 
 		public void StartCoroutine(IEnumerator routine) { Engine.StartCoroutine(this, routine); }
+		public void StopAllCoroutines() { Engine.routines.RemoveAll(r => r.owner == this); }
 	}
 
 	public class WaitForSeconds
@@ -150,9 +151,9 @@ namespace UnityEngine
 	{
 		public static readonly List<GameObject> objects = new List<GameObject>();
 		internal static bool building;
-		static readonly List<Routine> routines = new List<Routine>();
+		internal static readonly List<Routine> routines = new List<Routine>();
 
-		class Routine
+		internal class Routine
 		{
 			public MonoBehaviour owner;
 			public IEnumerator body;
