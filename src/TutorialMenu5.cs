@@ -44,10 +44,10 @@ public class TutorialMenu5 : MonoBehaviour
                 if(touch.phase == TouchPhase.Began)
                 {
 					//If Player has Touched The Next Screen Button
-					if(hit.collider == NextScreenButtColl)
+					if(TouchEnabled && hit.collider == NextScreenButtColl)
 					{
 						// Touch is disabled inside ChangeScreen until the animation ends, so one
-						// tap advances exactly one screen.
+						// tap advances exactly one screen, even with two fingers on the button.
 						StartCoroutine(ChangeScreen(CurrentScreen+1));
 					}
                 }
