@@ -79,6 +79,7 @@ public class ShowAdsMenu5 : MonoBehaviour {
 			ErrorMsgSign.SetActive(true);
 			LoadingSign.SetActive(false);
 		}
+		ChkConnection.Dispose();
 	}
 	
 	private IEnumerator SetupToShowAds() {

@@ -5,7 +5,7 @@ using System.Net.Http;
 
 namespace UnityEngine
 {
-	public class WWW
+	public class WWW : IDisposable
 	{
 		public readonly string error;
 
@@ -25,5 +25,8 @@ namespace UnityEngine
 			}
 			catch (Exception e) { error = e.GetBaseException().Message; }
 		}
+
+		// The request is done and released in the constructor; nothing is left to free.
+		public void Dispose() { }
 	}
 }
