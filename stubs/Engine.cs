@@ -210,7 +210,7 @@ namespace UnityEngine
 				else if (!active && m.on)
 				{
 					m.on = false;
-					routines.RemoveAll(r => r.owner == m);
+					m.StopAllCoroutines();
 					Call(m, "OnDisable");
 				}
 			foreach (var child in g.transform.children.ToList()) Sync(child.gameObject);
