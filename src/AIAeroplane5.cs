@@ -1,6 +1,5 @@
 using System.Collections;
 using UnityEngine;
-using UnityScript.Lang;
 
 [System.Serializable]
 public class AIAeroplane5 : MonoBehaviour {
@@ -21,7 +20,7 @@ public class AIAeroplane5 : MonoBehaviour {
 	public virtual void Start() {
 		// The waypoint positions are cached once here, so moving a waypoint Transform after Start
 		// has no effect on the route.
-		TotalWaypoints = UnityScript.Lang.Extensions.get_length(Waypoints);
+		TotalWaypoints = Waypoints.Length;
 		i = 0;
 		WaypointsPos = new Vector3[TotalWaypoints];
 		for (int i = 0; i < TotalWaypoints; i++)

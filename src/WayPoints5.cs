@@ -1,6 +1,5 @@
 using System.Collections;
 using UnityEngine;
-using UnityScript.Lang;
 
 [System.Serializable]
 public class WayPoints5 : MonoBehaviour {
@@ -20,15 +19,15 @@ public class WayPoints5 : MonoBehaviour {
 		// The inspector speed is kept here so that movecar can restore it after stopcar sets it to
 		// 0.
 		normalcarspeed = carspeed;
-		totalcars = UnityScript.Lang.Extensions.get_length(carsT);
-		waypointspos = new Vector3[UnityScript.Lang.Extensions.get_length(waypoints)];
-		for (int i = 0; i < UnityScript.Lang.Extensions.get_length(waypoints); i++)
+		totalcars = carsT.Length;
+		waypointspos = new Vector3[waypoints.Length];
+		for (int i = 0; i < waypoints.Length; i++)
 		{
 			int j;
 			j = i;
 			waypointspos[j] = waypoints[j].position;
 		}
-		totalwaypoints = UnityScript.Lang.Extensions.get_length(waypointspos);
+		totalwaypoints = waypointspos.Length;
 	}
 	
 	public virtual void FixedUpdate() {
