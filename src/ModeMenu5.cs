@@ -139,7 +139,7 @@ public class ModeMenu5 : MonoBehaviour
                         if(tempobj.tag == "unlocked")
                         {
                             //StartCoroutine New Level Load
-                            StartCoroutine(LoadingNewLevel(tempobj.GetComponent(typeof(Animation)) as Animation, tempobj.name));    
+                            StartCoroutine(LoadingNewLevel(tempobj.GetComponent<Animation>(), tempobj.name));    
                         }
                         //Or Else
                         else if(tempobj.tag == "watchads")
