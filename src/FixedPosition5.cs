@@ -44,7 +44,6 @@ public class FixedPosition5 : MonoBehaviour {
 	{
 		//Object Components
 		Transform ThisTransform = gameObject.transform;
-		string ObjName = ThisTransform.gameObject.name;
 		Renderer ThisRenderer = gameObject.GetComponent<Renderer>();
 		Collider ThisCollider = gameObject.GetComponent<Collider>();
 		

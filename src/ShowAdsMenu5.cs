@@ -101,7 +101,6 @@ public class ShowAdsMenu5 : MonoBehaviour {
 	/// Only a finished view unlocks the level; skipped and failed views show the error sign.
 	/// </summary>
 	public virtual void AdsResult(ShowResult result) {
-		string NextLevelName = ("Level " + NextLevToUnlock);
 		switch (result)
 		{
 			case (ShowResult.Finished):

@@ -22,11 +22,7 @@ public class WayPoints5 : MonoBehaviour {
 		totalcars = carsT.Length;
 		waypointspos = new Vector3[waypoints.Length];
 		for (int i = 0; i < waypoints.Length; i++)
-		{
-			int j;
-			j = i;
-			waypointspos[j] = waypoints[j].position;
-		}
+		waypointspos[i] = waypoints[i].position;
 		totalwaypoints = waypointspos.Length;
 	}
 	
