@@ -50,7 +50,7 @@ public class AIAeroplane5 : MonoBehaviour {
 		RelativePos = WaypointsPos[i] - ThisPlane.position;
 		// Within 0.5 units (squared distance 0.5) the plane counts as arrived and targets the next
 		// waypoint; after the last one it wraps back to index 0.
-		if (!((RelativePos.sqrMagnitude) > 0.5f))
+		if (!(RelativePos.sqrMagnitude > 0.5f))
 			i++;
 		if (i >= TotalWaypoints)
 			i = 0;
@@ -71,7 +71,7 @@ public class AIAeroplane5 : MonoBehaviour {
 		while (CurrrentSpeed != MaxSpeed)
 		{
 			++CurrrentSpeed;
-			if (!((CurrrentSpeed) < MaxSpeed))
+			if (!(CurrrentSpeed < MaxSpeed))
 			{
 				CurrrentSpeed = MaxSpeed;
 				break;
@@ -87,7 +87,7 @@ public class AIAeroplane5 : MonoBehaviour {
 		while (CurrrentSpeed != MinSpeed)
 		{
 			CurrrentSpeed--;
-			if (!((CurrrentSpeed) > MinSpeed))
+			if (!(CurrrentSpeed > MinSpeed))
 			{
 				CurrrentSpeed = MinSpeed;
 				break;

@@ -38,7 +38,7 @@ public class LevelComplete5 : MonoBehaviour {
 			Touch touch = Input.GetTouch(i);
 			Ray Ray = ControlsCam.ScreenPointToRay(touch.position);
 			RaycastHit hit = default(RaycastHit);
-			if ((Physics.Raycast(Ray, out hit, 10)) && Input.GetTouch(i).phase == TouchPhase.Began)
+			if (Physics.Raycast(Ray, out hit, 10) && Input.GetTouch(i).phase == TouchPhase.Began)
 			{
 				if (hit.collider == NextLevButtColl)
 				{
@@ -97,7 +97,7 @@ public class LevelComplete5 : MonoBehaviour {
 					PlayerPrefs.SetInt(NextLevName, 0);
 				PlayerPrefs.SetInt("SavedLevel", NextLevInt);
 			}
-			else if (NextLevInt > TotalFreeLevels && !(PlayerPrefs.HasKey(NextLevName)))
+			else if (NextLevInt > TotalFreeLevels && !PlayerPrefs.HasKey(NextLevName))
 				NeedToWatchAdd = true;
 		}
 		PlayerPrefs.Save();

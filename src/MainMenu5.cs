@@ -57,7 +57,7 @@ public class MainMenu5 : MonoBehaviour {
 			Touch touch = Input.GetTouch(i);
 			Ray Ray = MainCam.ScreenPointToRay(touch.position);
 			RaycastHit hit = default(RaycastHit);
-			if ((Physics.Raycast(Ray, out hit, 10)) && Input.GetTouch(i).phase == TouchPhase.Began)
+			if (Physics.Raycast(Ray, out hit, 10) && Input.GetTouch(i).phase == TouchPhase.Began)
 				if (hit.collider == SettingsButtColl)
 					StartCoroutine(ChangeScreen(SettingsButtAnimation, SettingsMenuPosObj.position));
 				else if (hit.collider == ContinueButtColl)

@@ -35,7 +35,7 @@ public class ShowAdsMenu5 : MonoBehaviour {
 			RaycastHit hit = default(RaycastHit);
 			// Only touches in the Began phase that hit a collider within 10 units of the controls
 			// camera count as presses.
-			if ((Physics.Raycast(Ray, out hit, 10)) && Input.GetTouch(i).phase == TouchPhase.Began)
+			if (Physics.Raycast(Ray, out hit, 10) && Input.GetTouch(i).phase == TouchPhase.Began)
 			{
 				if (ThisMenuIsActive)
 				{
@@ -84,7 +84,7 @@ public class ShowAdsMenu5 : MonoBehaviour {
 	private IEnumerator SetupToShowAds() {
 		// This polls each frame until the Ads SDK is both initialised and ready, and only then
 		// shows the video.
-		while (!(Advertisement.isInitialized) || !(Advertisement.IsReady()))
+		while (!Advertisement.isInitialized || !Advertisement.IsReady())
 			yield return null;
 		ShowAds();
 	}
@@ -103,17 +103,17 @@ public class ShowAdsMenu5 : MonoBehaviour {
 	public virtual void AdsResult(ShowResult result) {
 		switch (result)
 		{
-			case (ShowResult.Finished):
+			case ShowResult.Finished:
 				if (ModeMenuScript)
 					ModeMenuScript.ApplyAdsSettings();
 				else if (LevCompMenuScript)
 					LevCompMenuScript.ApplyAdsSettings();
 				ThisMenu.SetActive(false);
 				break;
-			case (ShowResult.Skipped):
+			case ShowResult.Skipped:
 				ErrorMsgSign.SetActive(true);
 				break;
-			case (ShowResult.Failed):
+			case ShowResult.Failed:
 				ErrorMsgSign.SetActive(true);
 				break;
 		}

@@ -40,7 +40,7 @@ public class WayPoints5 : MonoBehaviour {
 			carsT[j].position = Vector3.MoveTowards(carsT[j].position, waypointspos[carsnextpos[j]], (Time.deltaTime * carspeed));
 			// The arrival radius is 1 unit, measured on the offset taken before this step's move;
 			// the index wraps to 0 after the last waypoint.
-			if (!((relativepos.sqrMagnitude) > 1))
+			if (!(relativepos.sqrMagnitude > 1))
 				carsnextpos[j] = carsnextpos[j] + 1;
 			if (carsnextpos[j] >= totalwaypoints)
 				carsnextpos[j] = 0;
