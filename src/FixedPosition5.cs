@@ -9,15 +9,15 @@ public class FixedPosition5 : MonoBehaviour {
 
 	//IN EDITOR
 	public Camera ControlsCam;					//Controls Cam
-	/// <summary>
-	/// Awake uses locals of the same names, so these fields stay unset.
-	/// </summary>
 	public SelectedPosition SelectPosition;		//Selected Position
 	
 	[Header("Give Distance On Each Axis In Percent Of Screen")]
 	public float XAxisDist = 2;					//X AXIS
 	public float YAxisDist = 2;					//Y AXIS
 	
+	/// <summary>
+	/// Awake uses locals of the same names, so these fields stay unset.
+	/// </summary>
 	private Transform ThisTransform;			//Transform of this object
 	private Renderer ThisRenderer;				//Renderer of this object
 	private Collider ThisCollider;				//Collider of this object
