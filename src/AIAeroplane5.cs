@@ -24,7 +24,7 @@ public class AIAeroplane5 : MonoBehaviour {
 		i = 0;
 		WaypointsPos = new Vector3[TotalWaypoints];
 		for (int i = 0; i < TotalWaypoints; i++)
-		WaypointsPos[i] = Waypoints[i].position;
+			WaypointsPos[i] = Waypoints[i].position;
 		CurrrentSpeed = MinSpeed;
 	}
 	

@@ -22,7 +22,7 @@ public class WayPoints5 : MonoBehaviour {
 		totalcars = carsT.Length;
 		waypointspos = new Vector3[waypoints.Length];
 		for (int i = 0; i < waypoints.Length; i++)
-		waypointspos[i] = waypoints[i].position;
+			waypointspos[i] = waypoints[i].position;
 		totalwaypoints = waypointspos.Length;
 	}
 	
