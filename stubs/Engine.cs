@@ -115,7 +115,7 @@ namespace UnityEngine
 		internal bool awoken, started, on;
 
 		public void StartCoroutine(IEnumerator routine) { Engine.StartCoroutine(this, routine); }
-		public void StopAllCoroutines() { Engine.routines.RemoveAll(r => r.owner == this); }
+		public void StopAllCoroutines() { Engine.StopCoroutines(this); }
 	}
 
 	public class WaitForSeconds
@@ -151,9 +151,9 @@ namespace UnityEngine
 	{
 		public static readonly List<GameObject> objects = new List<GameObject>();
 		internal static bool building;
-		internal static readonly List<Routine> routines = new List<Routine>();
+		static readonly List<Routine> routines = new List<Routine>();
 
-		internal class Routine
+		class Routine
 		{
 			public MonoBehaviour owner;
 			public IEnumerator body;
@@ -210,7 +210,7 @@ namespace UnityEngine
 				else if (!active && m.on)
 				{
 					m.on = false;
-					m.StopAllCoroutines();
+					StopCoroutines(m);
 					Call(m, "OnDisable");
 				}
 			foreach (var child in g.transform.children.ToList()) Sync(child.gameObject);
@@ -245,6 +245,8 @@ namespace UnityEngine
 			routines.Add(r);
 			Resume(r);
 		}
+
+		internal static void StopCoroutines(MonoBehaviour owner) { routines.RemoveAll(r => r.owner == owner); }
 
 		static void Resume(Routine r)
 		{
